@@ -1,18 +1,11 @@
 using System;
 using System.Web;
 using System.Collections;
-using Welririx.Utility;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Controls.Data;
 using Welririx.Core;
-using Welririx.Core.Configuration.GlobalizationElements;
 using Welririx.Core.Business;
-using Welririx.Core.Configuration;
-using Welririx.Core.List;
-using Welririx.Core.ServerApplication;
-using Welririx.Search.Language;
 using Welririx.Core.BatchProcessing;
 
 namespace Welririx.Core.BatchProcessing
@@ -152,7 +145,7 @@ namespace Welririx.Core.BatchProcessing
 		{	
 			Result result = Result.Success;
 		
-			result += base.SetViewPage(base.PageUrl); 
+			result += base.SetViewPage(this.PageUrl); 
 
 			return result;
 		}

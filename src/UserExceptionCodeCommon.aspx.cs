@@ -21,7 +21,7 @@ namespace Welririx.Core.BatchProcessing
         protected Welririx.UI.Web.Controls.EditBox ebEffectiveDate;
 		protected Welririx.UI.Web.Controls.EditBox ebExpireDate;
 		protected Welririx.UI.Web.Controls.EditBox ebCode;
-		protected Welririx.UI.Web.Controls.EditBox ebDecription;
+		protected Welririx.UI.Web.Controls.EditBox ebDescription;
         protected GroupArea gaUpdateCommonExceptionCodes;
         protected NavigationBar navbarForEdit;
         #endregion

@@ -3,10 +3,6 @@ namespace Welririx.Core.BatchProcessing
 	using System;
 	using Welririx.Core;
 	using Welririx.Core.Business;
-	using Welririx.Core.Formulas;
-	using Welririx.Core.Menus;
-	using Welririx.Core.ServerApplication;
-	using Welririx.Core.UITemplates;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Controls;
     using Welririx.UI.Web.Events;
@@ -373,7 +369,7 @@ namespace Welririx.Core.BatchProcessing
                     if (action.Equals(m_ADD))
                     {
                         //Validate Code that it does not exist
-                        result += ValidateCustomExceptionCode(1, objUserExceptionCode.Code, ref bInvalidCustomExceptionCode);
+                        result += ValidateCustomExceptionCode(objUserExceptionCode.UserExceptionCodeKey, objUserExceptionCode.Code, ref bInvalidCustomExceptionCode);
 
                         if (result.IsSuccess && !bInvalidCustomExceptionCode)
                         {

@@ -5,9 +5,6 @@ namespace Welririx.Core.BatchProcessing
 	using System.Data;
     using Welririx.Core;
 	using Welririx.Core.Business;
-	using Welririx.Core.Menus;
-	using Welririx.Core.UITemplates;
-	using Welririx.Core.Common;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Controls;
     using Welririx.UI.Web.Events;

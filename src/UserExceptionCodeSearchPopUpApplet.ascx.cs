@@ -3,7 +3,6 @@ using System.Collections;
 using Welririx.Core;
 using Welririx.Core.BatchProcessing;
 using Welririx.Core.Data;
-using Welririx.UI.Application;
 using Welririx.UI.Web;
 
 namespace Welririx.Core.BatchProcessing
