@@ -249,7 +249,7 @@ namespace Welririx.UI.Web
         }
 
         /// <summary>
-        /// Selects the row of the key when the grid has it, or marks the row of "-key" deleted; null clears both.
+        /// Selects the row of the key when the grid has it, or deletes the row of "-key"; null clears both.
         /// </summary>
         public void Post(string p_Key)
         {
@@ -259,6 +259,8 @@ namespace Welririx.UI.Web
             if (p_Key != null && p_Key.StartsWith("-"))
             {
                 DeletedKeys.Add(p_Key.Substring(1));
+                m_Data.Rows.Cast<DataRow>().Where(row => Converter.CastToString(row[KeyColumn]) == p_Key.Substring(1)).ToList()
+                    .ForEach(row => m_Data.Rows.Remove(row));
             }
             else if (p_Key != null)
             {
@@ -270,7 +272,7 @@ namespace Welririx.UI.Web
 
         public override string ToString()
         {
-            return string.Concat(m_Data.Rows.Cast<DataRow>().Select(row => "\n    " + string.Join(" | ", row.ItemArray)));
+            return Converter.CastToString(SelectedKey) + string.Concat(m_Data.Rows.Cast<DataRow>().Select(row => "\n    " + string.Join(" | ", row.ItemArray)));
         }
     }
 }
