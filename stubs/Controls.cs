@@ -108,7 +108,6 @@ namespace Welririx.UI.Web.Controls
     public class GridColumn : WebControl
     {
         public string DataField { get; set; }
-        public string HeaderText { get; set; }
     }
 
     public class Button : WebControl

@@ -77,10 +77,5 @@ namespace Welririx.Core
             }
             return p_Right;
         }
-
-        public override string ToString()
-        {
-            return Severity + " " + Code + ": " + Message + (Exception == null ? string.Empty : " (" + Exception.Message + ")");
-        }
     }
 }
