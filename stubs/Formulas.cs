@@ -173,6 +173,17 @@ namespace Welririx.Core
             AssociatedEvents = new EventHandlerCollection();
         }
 
+        /// <summary>
+        /// The event of that name of the component the owner moniker names.
+        /// </summary>
+        public WelririxEvent(string p_Owner, string p_Name)
+            : this()
+        {
+            ProductFamilyName = Moniker.GetFamilyName(p_Owner);
+            BusinessObjectName = Moniker.GetCompName(p_Owner);
+            Name = p_Name;
+        }
+
         public string ProductFamilyName { get; set; }
         public string BusinessObjectName { get; set; }
         public string Name { get; set; }

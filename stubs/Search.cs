@@ -64,12 +64,7 @@ namespace Welririx.Billing
         public Result ValidateFormula(User p_User, string p_Owner, string p_EventName, string p_DisplayName,
             out int p_HandlerKey, out string p_HandlerDisplayName)
         {
-            WelririxEvent welririxEvent = new WelririxEvent
-            {
-                ProductFamilyName = Moniker.GetFamilyName(p_Owner),
-                BusinessObjectName = Moniker.GetCompName(p_Owner),
-                Name = p_EventName
-            };
+            WelririxEvent welririxEvent = new WelririxEvent(p_Owner, p_EventName);
             welririxEvent.Load();
 
             IEventHandler handler = welririxEvent.AssociatedEvents.FirstOrDefault(h => h.HandlerDisplayName == Converter.CastToString(p_DisplayName).Trim());
@@ -119,12 +114,7 @@ namespace Welririx.EventMaintenance
         {
             Result result = Result.Success;
 
-            WelririxEvent welririxEvent = new WelririxEvent
-            {
-                ProductFamilyName = Moniker.GetFamilyName(p_Owner),
-                BusinessObjectName = Moniker.GetCompName(p_Owner),
-                Name = p_EventName
-            };
+            WelririxEvent welririxEvent = new WelririxEvent(p_Owner, p_EventName);
             result += welririxEvent.Load();
 
             EventHandler handler = (EventHandler)CompList.GetByID(m_EVENTHANDLER);
