@@ -230,9 +230,9 @@ namespace Welririx.UI.Web
                 return new Result(this, m_FAILEDEvent, ResultSeverity.Error, "No event " + p_EventName + " with " + p_Args.Length + " arguments");
             }
 
-            object[] args = method == null ? new object[] { p_Args }
+            object[] args = paramsMethod != null ? new object[] { p_Args }
                 : method.GetParameters().Select((p, i) => ConvertTo(p_Args[i], p.ParameterType)).ToArray();
-            return (Result)(method ?? paramsMethod).Invoke(p_Applet, args);
+            return (Result)(paramsMethod ?? method).Invoke(p_Applet, args);
         }
         #endregion
 
