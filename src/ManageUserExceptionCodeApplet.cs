@@ -433,7 +433,7 @@ namespace Welririx.Core.BatchProcessing
 
 			// The shared single code component is loaded here with the selected key. It keeps that
 			// key until the user answers the confirmation, and OnConfirmDeleteExceptionCode
-			// deletes whatever this component then holds.
+			// deletes the code this component then holds if it may still be deleted.
 			IUserExceptionCode userExceptionCode = base.CompList.GetByID(ManageUserExceptionCodeApplet.m_USEREXCEPTIONCODE) as IUserExceptionCode;
 
 			if (treeState != null)
@@ -500,14 +500,30 @@ namespace Welririx.Core.BatchProcessing
 			if(obj.Length > 0 && Converter.CastToString(obj[0]).Equals("Yes"))
 			{
 				IUserExceptionCode userExceptionCode = base.CompList.GetByID(ManageUserExceptionCodeApplet.m_USEREXCEPTIONCODE) as IUserExceptionCode;
+				IBatchProcessExceptionCollection batchProcesses = base.NewComponent(m_BATCHPROCESSESMoniker, base.CurrentUser) as IBatchProcessExceptionCollection;
 
-				if (userExceptionCode != null)
+				if (userExceptionCode != null && batchProcesses != null)
 				{
-					result += userExceptionCode.DeleteUserExceptionCode();
-					// The component is cleared after the delete so the removed key does not stay
-					// in the shared instance for the next action.
-					result += userExceptionCode.Clear();
-					result += ReloadTree();
+					// The answer can be posted without the prompt, so the delete right, the kind
+					// and the batch processes are checked again before the code is deleted.
+					batchProcesses.UserExceptionCode = userExceptionCode.UserExceptionCodeKey;
+					result += batchProcesses.Load();
+
+					if (result.IsSuccess && batchProcesses.Count == 0
+						&& userExceptionCode.TypeIndicator != UserExceptionType.SysGeneratedException
+						&& base.CurrentUser.HasAccess(ManageUserExceptionCodeApplet.DeleteUserExceptionCodeAccessId))
+					{
+						result += userExceptionCode.DeleteUserExceptionCode();
+						// The component is cleared after the delete so the removed key does not stay
+						// in the shared instance for the next action.
+						result += userExceptionCode.Clear();
+						result += ReloadTree();
+					}
+					else
+					{
+						result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error,
+							Strings.LoadLocalString("ManageUserExceptionCodeApplet_OnConfirmDeleteUserExceptionNotAllowed"));
+					}
 				}
 				else
 				{
@@ -1206,8 +1222,8 @@ namespace Welririx.Core.BatchProcessing
 				result += userExceptionCode.LoadByKey();
 
 				// The child applet opens only after the code loads successfully by key. A failed
-				// load returns FAILEDLoad and opens nothing.
-				if(result.IsSuccess)
+				// load, or no code of that key, returns FAILEDLoad and opens nothing.
+				if((result.IsSuccess) && (!result.IsNoDataFound))
 				{
 					result += CallChildApplet(m_USEREXCEPTIONCODEAppletMoniker, 
 						new UI.Web.Events.EventDelegate(OnCloseExceptionCode)  , 

@@ -218,11 +218,10 @@ namespace Welririx.Core.BatchProcessing
                 IUserExceptionCode USERXEXCEPTIONCODE =  (IUserExceptionCode)CompList.GetByID(m_USEREXCEPTIONCODE);
                 if (USERXEXCEPTIONCODE != null)
                 {
-                    if (USERXEXCEPTIONCODE.TypeIndicator == UserExceptionType.Custom)
+                    // A new code is saved as custom, so its formula is checked as well; an
+                    // unknown formula fails the check and nothing is saved.
+                    if (USERXEXCEPTIONCODE.TypeIndicator != UserExceptionType.Calculated)
                     {
-                        // The invalid flag from the formula check is not returned here; an unknown
-                        // formula only shows a message, and the save goes on if the result is
-                        // still a success.
                         result += OnConditionFormulaChange();
                     }
 
@@ -260,6 +259,12 @@ namespace Welririx.Core.BatchProcessing
                 {
                     // Note: objUserExceptionCode - ByRef 
                     result += ValidateConditionFormula(ref USERXEXCEPTIONCODE, ref bInvalidCustomExceptionCode);
+
+                    // An unknown formula fails where the process type has formulas to choose from.
+                    if (bInvalidCustomExceptionCode && SetMethodSigName().Length > 0)
+                    {
+                        result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Strings.LoadLocalString("ManageUserExceptionCodeApplet_OnConditionFormulaChangeInvalidFormula"));
+                    }
                 }
                 else
                 {
@@ -343,7 +348,7 @@ namespace Welririx.Core.BatchProcessing
 
         /// <summary>
         /// Order of checks: expiry date first, then a duplicate check on add only, then the write.
-        /// Modify skips the duplicate check.
+        /// Modify skips the duplicate check. A failed check fails the save.
         /// </summary>
         private Result SaveUserExceptionCode()
         {
@@ -384,6 +389,11 @@ namespace Welririx.Core.BatchProcessing
                     {
                         result += objUserExceptionCode.UpdateUserExceptionCode();
                     }
+                }
+
+                if (bInvalidExpireDate || bInvalidCustomExceptionCode)
+                {
+                    result += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Strings.LoadLocalString("ManageUserExceptionCodeApplet_SaveUserExceptionCodeInvalid"));
                 }
             }
             else
@@ -459,7 +469,7 @@ namespace Welririx.Core.BatchProcessing
 
         /// <summary>
         /// Resolves the typed formula name to a handler for this process type's method signature.
-        /// Only keys above 1 are accepted; 0 and 1 are treated as invalid.
+        /// Only keys above 0 are accepted; a name with no handler gives IntDefault, which is invalid.
         /// </summary>
         private Result ValidateConditionFormula(ref IUserExceptionCode p_objUserExceptionCode, ref bool p_bInvalidCustomExceptionCode)
         {
@@ -480,7 +490,7 @@ namespace Welririx.Core.BatchProcessing
 
             if (result.IsSuccess)
             {
-                if (handlerKey > 1)
+                if (handlerKey > 0)
                 {
                     p_objUserExceptionCode.Formula.HandlerKey = handlerKey;
                     p_objUserExceptionCode.Formula.HandlerDisplayName = handlerDisplayName;

@@ -31,18 +31,24 @@ namespace Welririx.Core.BatchProcessing.Tests
         }
 
         [Fact]
-        public void FormulaCheck_RefusesUnknownNamesAndKeysBelowTwo_AndClearsOnBlank()
+        public void FormulaCheck_RefusesUnknownNamesAndTheirSave_AndClearsOnBlank()
         {
             Host host = OpenPaymentCode("ebCalculation=No Such Formula", "OnConditionFormulaChange");
             Assert.Contains("The condition formula is not valid.", Sent(host));
             Assert.Equal(2, FormulaKey(host));
 
+            Assert.False(Post(host, "OnClickSaveUserExceptionCode").IsSuccess);
+            Assert.Equal("Custom Exception", host.Applet.Title);
+
             Post(host, "ebCalculation=Default Payment Formula", "OnConditionFormulaChange");
-            Assert.Contains("The condition formula is not valid.", Sent(host));
-            Assert.Equal(2, FormulaKey(host));
+            Assert.Equal(1, FormulaKey(host));
 
             Post(host, "ebCalculation=", "OnConditionFormulaChange");
             Assert.Equal(NullDefault.IntDefault, FormulaKey(host));
+
+            host = Open(m_AllAccess, typeof(UserExceptionCodeCommonApplet).FullName, new object[] { NullDefault.IntDefault, "Payment", "Custom" },
+                "ebCode=PAY-NEW", "ebCalculation=No Such Formula", "OnClickSaveUserExceptionCode");
+            Assert.Equal("Custom Exception", host.Applet.Title);
         }
 
         [Fact]

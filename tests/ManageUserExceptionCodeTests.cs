@@ -96,10 +96,11 @@ namespace Welririx.Core.BatchProcessing.Tests
 
             Post(host, "ebCode=LDG-BAL", "OnClickSaveUserExceptionCode");
             Assert.Contains("A user exception code with this code already exists.", Sent(host));
+            Assert.Equal("Custom Exception", host.Applet.Title);
 
-            Post(host, "trUserException=2_2", "OnClickCreateUserException", "ebCode=APP-NEW2", "ebCalculation=None",
-                "ebEffectiveDate=2026-01-01", "ebExpireDate=2025-12-31", "OnClickSaveUserExceptionCode");
+            Post(host, "ebCode=APP-NEW2", "ebEffectiveDate=2026-01-01", "ebExpireDate=2025-12-31", "OnClickSaveUserExceptionCode");
             Assert.Contains("SetValidationMsg ebExpireDate: The expire date cannot be before the effective date.", Sent(host));
+            Assert.Equal("Custom Exception", host.Applet.Title);
             Assert.False(Stored(15));
         }
 
@@ -140,6 +141,9 @@ namespace Welririx.Core.BatchProcessing.Tests
             Post(host, "OnClickDeleteUserException", "Yes");
             Assert.Contains("ResetNode trUserException Root", Sent(host));
             Assert.False(Stored(7));
+
+            Post(host, "OnClickOpenUserException");
+            Assert.Equal("User Exception Codes", host.Applet.Title);
         }
 
         [Fact]
@@ -148,17 +152,20 @@ namespace Welririx.Core.BatchProcessing.Tests
             Host host = OpenTree("trUserException=2_2_6", "OnClickDeleteUserException");
             Assert.Contains("ShowMessageBox OK Line Item Setup: This user exception code is used by batch processes and cannot be deleted.", Sent(host));
 
-            Post(host, "OK", "trUserException=2_1_4", "OnClickDeleteUserException");
+            Post(host, "OK", "OnConfirmDeleteExceptionCode Yes", "trUserException=2_1_4", "OnClickDeleteUserException");
             Assert.Contains("ShowMessageBox OK Line Item Setup: A system user exception code cannot be deleted.", Sent(host));
+            Assert.False(Post(host, "OK", "OnConfirmDeleteExceptionCode Yes").IsSuccess);
             Assert.True(Stored(6) && Stored(4));
         }
 
         [Fact]
-        public void Access_WithoutDeleteOrCreateRights_LeavesOutThoseMenus()
+        public void Access_WithoutDeleteOrCreateRights_LeavesOutThoseMenus_AndDeletesNothing()
         {
             Host host = Open(new User(12345, 47250, 47251), m_Applet, new object[0], "trUserException=2_2", "OnExpandedStaticNodes");
             Assert.Contains("Update User Exception", Sent(host));
             Assert.DoesNotContain("Delete User Exception", Sent(host));
+            Post(host, "trUserException=2_2_7", "OnClickDeleteUserException", "Yes");
+            Assert.True(Stored(7));
 
             host = Open(new User(12345, 47251, 47252), m_Applet, new object[0]);
             Assert.Equal(new[] { "2_1", "2_2" }, Nodes(host, "2"));
