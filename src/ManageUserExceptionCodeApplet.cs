@@ -701,7 +701,7 @@ namespace Welririx.Core.BatchProcessing
 
 			if (base.CurrentUser.HasAccess(12345))
 			{
-				#region Proecss Node - Adding Command for AddUserExceptionClick 
+				#region Process Node - Adding Command for AddUserExceptionClick 
 				// Show User exception code if user has access
 
 				cnNode.IconUrl = "none";

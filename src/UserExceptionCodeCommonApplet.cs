@@ -47,7 +47,7 @@ namespace Welririx.Core.BatchProcessing
         private const string m_CALCULATIONeditbox = "ebCalculation";
         private const string m_CODEeditbox = "ebCode";
         private const string m_DESCRIPTIONeditbox = "ebDescription";
-        private const int m_iLength = 550;
+        private const int m_iWidth = 550;
         private const int m_iHeight = 325;
         private const string m_FormulaPopUp = "Formula popup";
 
@@ -102,9 +102,9 @@ namespace Welririx.Core.BatchProcessing
 
             if (result.IsSuccess)
             {
-                IUserExceptionCode USEREXCEPTIONCODE = NewComponent(m_USEREXCEPTIONCODEMoniker, CurrentUser) as IUserExceptionCode;
-                if (USEREXCEPTIONCODE != null)
-                    CompList.Add(USEREXCEPTIONCODE, m_USEREXCEPTIONCODE);
+                IUserExceptionCode objUserExceptionCode = NewComponent(m_USEREXCEPTIONCODEMoniker, CurrentUser) as IUserExceptionCode;
+                if (objUserExceptionCode != null)
+                    CompList.Add(objUserExceptionCode, m_USEREXCEPTIONCODE);
                 
             }
             return result;
@@ -147,10 +147,10 @@ namespace Welririx.Core.BatchProcessing
 			// cast on read.
 			SaveStateValue(m_PROCESSTYPE, p_eProcessType);
 
-            IUserExceptionCode USERXEXCEPTIONCODE = CompList.GetByID(m_USEREXCEPTIONCODE) as IUserExceptionCode;
-            if (USERXEXCEPTIONCODE != null)
+            IUserExceptionCode objUserExceptionCode = CompList.GetByID(m_USEREXCEPTIONCODE) as IUserExceptionCode;
+            if (objUserExceptionCode != null)
             {
-                USERXEXCEPTIONCODE.UserExceptionCodeKey = p_iUserExceptionCodeKey;
+                objUserExceptionCode.UserExceptionCodeKey = p_iUserExceptionCodeKey;
             }
 			else
 			{
@@ -165,7 +165,7 @@ namespace Welririx.Core.BatchProcessing
 				if (p_eExceptionType == UserExceptionType.Custom)
 					m_sModalWindowName = "Custom Exception";
 
-				result += OpenModalWindow(PageUrl, m_iLength, m_iHeight,
+				result += OpenModalWindow(PageUrl, m_iWidth, m_iHeight,
 					this.m_sModalWindowName);
 			}
 
@@ -215,12 +215,12 @@ namespace Welririx.Core.BatchProcessing
 
             if (ValidatePageControls())
             {
-                IUserExceptionCode USERXEXCEPTIONCODE =  (IUserExceptionCode)CompList.GetByID(m_USEREXCEPTIONCODE);
-                if (USERXEXCEPTIONCODE != null)
+                IUserExceptionCode objUserExceptionCode =  (IUserExceptionCode)CompList.GetByID(m_USEREXCEPTIONCODE);
+                if (objUserExceptionCode != null)
                 {
                     // A new code is saved as custom, so its formula is checked as well; an
                     // unknown formula fails the check and nothing is saved.
-                    if (USERXEXCEPTIONCODE.TypeIndicator != UserExceptionType.Calculated)
+                    if (objUserExceptionCode.TypeIndicator != UserExceptionType.Calculated)
                     {
                         result += OnConditionFormulaChange();
                     }
@@ -252,13 +252,13 @@ namespace Welririx.Core.BatchProcessing
             Result result = Result.Success;
 
             bool bInvalidCustomExceptionCode = false;
-            IUserExceptionCode USERXEXCEPTIONCODE = (IUserExceptionCode)CompList.GetByID(m_USEREXCEPTIONCODE);
-            if (USERXEXCEPTIONCODE != null)
+            IUserExceptionCode objUserExceptionCode = (IUserExceptionCode)CompList.GetByID(m_USEREXCEPTIONCODE);
+            if (objUserExceptionCode != null)
             {
-                if (USERXEXCEPTIONCODE.Formula.HandlerDisplayName.Trim().Length > 0)
+                if (objUserExceptionCode.Formula.HandlerDisplayName.Trim().Length > 0)
                 {
                     // Note: objUserExceptionCode - ByRef 
-                    result += ValidateConditionFormula(ref USERXEXCEPTIONCODE, ref bInvalidCustomExceptionCode);
+                    result += ValidateConditionFormula(ref objUserExceptionCode, ref bInvalidCustomExceptionCode);
 
                     // An unknown formula fails where the process type has formulas to choose from.
                     if (bInvalidCustomExceptionCode && SetMethodSigName().Length > 0)
@@ -268,7 +268,7 @@ namespace Welririx.Core.BatchProcessing
                 }
                 else
                 {
-                    result += USERXEXCEPTIONCODE.Formula.Clear();
+                    result += objUserExceptionCode.Formula.Clear();
                 }
             }
             else

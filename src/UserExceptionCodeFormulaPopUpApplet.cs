@@ -50,12 +50,12 @@ namespace Welririx.Core.BatchProcessing
         public const string m_OWNER = "Owner";
         public const string m_EVTNAME = "EvtName";
 
-		//page width and hight
+		//page width and height
 		private const int m_PAGE_WIDTH = 600;
 		/// <summary>
 		/// Page height used for both the custom and the default popup title.
 		/// </summary>
-		private const int m_PAGE_HIGHT = 437;
+		private const int m_PAGE_HEIGHT = 437;
 
         #endregion
 
@@ -107,10 +107,10 @@ namespace Welririx.Core.BatchProcessing
 
             // An empty title falls back to "Formula Popup".
             if (!p_PopupTitle.Equals(NullDefault.StringDefault))
-				result = OpenModalWindow(this.PageUrl, m_PAGE_WIDTH, m_PAGE_HIGHT,
+				result = OpenModalWindow(this.PageUrl, m_PAGE_WIDTH, m_PAGE_HEIGHT,
 				p_PopupTitle);
 			else
-				result = OpenModalWindow(this.PageUrl, m_PAGE_WIDTH, m_PAGE_HIGHT,
+				result = OpenModalWindow(this.PageUrl, m_PAGE_WIDTH, m_PAGE_HEIGHT,
 					"Formula Popup");
 
             return result;
@@ -198,29 +198,29 @@ namespace Welririx.Core.BatchProcessing
             // Deletes only the first deleted key and expects the grid to supply at least one.
             int deleteKey = Converter.CastToInt(objGridState.DeletedKeys[0]);
 
-            IEventHandler EventHandler = NewComponent(m_EVENTHANDLERMoniker, CurrentUser) as IEventHandler;
+            IEventHandler eventHandler = NewComponent(m_EVENTHANDLERMoniker, CurrentUser) as IEventHandler;
 
-            if (EventHandler != null)
+            if (eventHandler != null)
             {
-                EventHandler.HandlerKey = deleteKey;
-                result += EventHandler.Load();
+                eventHandler.HandlerKey = deleteKey;
+                result += eventHandler.Load();
 
                 if (result.IsSuccess)
                 {
                     // The delete is wrapped in a transaction and rolled back if the delete fails.
-                    result += EventHandler.BeginTransaction();
+                    result += eventHandler.BeginTransaction();
                     if (result.IsSuccess)
                     {
-                        result += EventHandler.Delete();
+                        result += eventHandler.Delete();
                     }
 
                     if (result.IsSuccess)
                     {
-                        result += EventHandler.CommitTransaction();
+                        result += eventHandler.CommitTransaction();
                     }
                     else
                     {
-                        result += EventHandler.RollBackTransaction();
+                        result += eventHandler.RollBackTransaction();
                     }
                 }
                 else
