@@ -631,13 +631,13 @@ namespace Welririx.Core.BatchProcessing
 									// system node is given an empty string, which
 									// AddUserExceptionTypeStaticNode treats as "no menu".
 									result += AddUserExceptionTypeStaticNode(strProcessTypeValue, strProcessTypeValue + "_" + Converter.CastToString((int)UserExceptionType.SysGeneratedException),		
-										Enum.GetName(typeof(UserExceptionType), (UserExceptionType)UserExceptionType.SysGeneratedException),
+										Enum.GetName(typeof(UserExceptionType), UserExceptionType.SysGeneratedException),
 										Welririx.Core.Business.NullDefault.StringDefault, 
 										Converter.CastToString(userExceptionImages[UserExceptionType.SysGeneratedException] ),
 										UserExceptionType.SysGeneratedException, processTypeValue);
 
 									result += AddUserExceptionTypeStaticNode(strProcessTypeValue, strProcessTypeValue + "_" + Converter.CastToString((int)UserExceptionType.UsrDefinedException),
-										Enum.GetName(typeof(UserExceptionType),  (UserExceptionType)UserExceptionType.UsrDefinedException),
+										Enum.GetName(typeof(UserExceptionType), UserExceptionType.UsrDefinedException),
 										"Create User Exception",
 										Converter.CastToString(userExceptionImages[UserExceptionType.UsrDefinedException] ),
 										UserExceptionType.UsrDefinedException,  processTypeValue);
@@ -790,9 +790,7 @@ namespace Welririx.Core.BatchProcessing
 			// An empty menu text adds nothing and still returns success.
 			if (trNode != null && !p_MenuCreateMessage.Equals(Welririx.Core.Business.NullDefault.StringDefault))
 			{
-				string menuText = p_MenuCreateMessage;
-
-				MenuCommand userExceptioncontextMenu = new MenuCommand(menuText,
+				MenuCommand userExceptioncontextMenu = new MenuCommand(p_MenuCreateMessage,
 					p_OnClickEventName);
 
 				trNode.ContextMenu.Add(userExceptioncontextMenu);
@@ -923,8 +921,6 @@ namespace Welririx.Core.BatchProcessing
 				if (result.IsSuccess)
 				{
 					struMenuAndImageURI.sImageURI = Converter.CastToString(userExceptionImages[p_TypeIndicatorValue] );
-
-					Enum.GetName(typeof(UserExceptionType), p_TypeIndicatorValue);
 
 					struMenuAndImageURI.sUpdateContextMenu = "Update User Exception";
 

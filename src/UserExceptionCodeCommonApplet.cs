@@ -329,7 +329,7 @@ namespace Welririx.Core.BatchProcessing
                         }
                         else
                         {
-                            result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, Strings.LoadLocalString("ManageUserExceptionCodeApplet_OnConditionFormulaPopupClosedNullComponent"));;
+                            result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, Strings.LoadLocalString("ManageUserExceptionCodeApplet_OnConditionFormulaPopupClosedNullComponent"));
                         }
                     }
 
@@ -517,8 +517,6 @@ namespace Welririx.Core.BatchProcessing
         /// <returns>method signature name corresponding to the session variable</returns>
         private string SetMethodSigName()
         {
-            Result result = Result.Success;
-
             string methodName = NullDefault.StringDefault;
 
             object val = null;
@@ -585,8 +583,7 @@ namespace Welririx.Core.BatchProcessing
             object val = null;
             GetSessionStateValue(m_ADD, "str", out val);
 
-            string s = Converter.CastToString(val);
-            return s;
+            return Converter.CastToString(val);
         }
 
         /// <summary>

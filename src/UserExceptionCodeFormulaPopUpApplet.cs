@@ -290,59 +290,51 @@ namespace Welririx.Core.BatchProcessing
 
                 if (result.IsSuccess)
                 {
-                    if (result.IsSuccess)
+                    IEventHandlerCollection associatedEvents = welririxEvent.AssociatedEvents;
+
+                    if (associatedEvents != null)
                     {
-                        IEventHandlerCollection associatedEvents = welririxEvent.AssociatedEvents;
-
-                        if (associatedEvents != null)
+                        foreach (IEventHandler item in associatedEvents)
                         {
-                            foreach (IEventHandler item in associatedEvents)
-                            {
-                                DataRow row = dt.NewRow();
+                            DataRow row = dt.NewRow();
 
-                                row["gcIntName"] = item.HandlerKey;
-                                row["gcDispName"] = item.HandlerDisplayName;
+                            row["gcIntName"] = item.HandlerKey;
+                            row["gcDispName"] = item.HandlerDisplayName;
 
-                                dt.Rows.Add(row);
-                            }
-                            // Add Grid Data
-                            Grid gridSearchResult = (Grid)FindControl(m_GRIDFORMULA);
+                            dt.Rows.Add(row);
+                        }
+                        // Add Grid Data
+                        Grid gridSearchResult = (Grid)FindControl(m_GRIDFORMULA);
 
-                            if (gridSearchResult != null)
-                            {
-                                // Access state is read with the "i" type name, which falls back to
-                                // the int default here.
-                                GetSessionStateValue(m_ADDACCESS, "i", out objBasic);
-                                int addAccess = Converter.CastToInt(objBasic);
-                                GetSessionStateValue(m_UPDATEACCESS, "i", out objBasic);
-                                int updAccess = Converter.CastToInt(objBasic);
-                                GetSessionStateValue(m_DELETEACCESS, "i", out objBasic);
-                                int delAccess = Converter.CastToInt(objBasic);
+                        if (gridSearchResult != null)
+                        {
+                            // Access state is read with the "i" type name, which falls back to
+                            // the int default here.
+                            GetSessionStateValue(m_ADDACCESS, "i", out objBasic);
+                            int addAccess = Converter.CastToInt(objBasic);
+                            GetSessionStateValue(m_UPDATEACCESS, "i", out objBasic);
+                            int updAccess = Converter.CastToInt(objBasic);
+                            GetSessionStateValue(m_DELETEACCESS, "i", out objBasic);
+                            int delAccess = Converter.CastToInt(objBasic);
 
-                                gridSearchResult.KeyColumn = "gcIntName";
-                                gridSearchResult.AddAccessID = addAccess;
-                                gridSearchResult.EditAccessID = updAccess;
-                                gridSearchResult.DeleteAccessID = delAccess;
+                            gridSearchResult.KeyColumn = "gcIntName";
+                            gridSearchResult.AddAccessID = addAccess;
+                            gridSearchResult.EditAccessID = updAccess;
+                            gridSearchResult.DeleteAccessID = delAccess;
 
-                                gridSearchResult.AddData(dt, false);
-                            }
-                            else
-                            {
-                                // Falls back to the grid state when the grid control is not found.
-                                GridState objGridState = (GridState)GetControlValue(m_GRIDFORMULA);
-                                objGridState.AddData(dt, false);
-                            }
+                            gridSearchResult.AddData(dt, false);
                         }
                         else
                         {
-                            result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
-                                    "NULL Collection Component in CompList in InitialLoad().");
+                            // Falls back to the grid state when the grid control is not found.
+                            GridState objGridState = (GridState)GetControlValue(m_GRIDFORMULA);
+                            objGridState.AddData(dt, false);
                         }
                     }
                     else
                     {
-                        result += new Result(this, ResultCodesApplet.FAILLoad, ResultSeverity.Error,
-                            "Load Fail InitialLoad().");
+                        result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error,
+                                "NULL Collection Component in CompList in InitialLoad().");
                     }
                 }
                 else
