@@ -6,7 +6,6 @@ using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.BatchProcessing;
 
 namespace Welririx.Core.BatchProcessing
 {
@@ -1222,7 +1221,7 @@ namespace Welririx.Core.BatchProcessing
 				if((result.IsSuccess) && (!result.IsNoDataFound))
 				{
 					result += CallChildApplet(m_USEREXCEPTIONCODEAppletMoniker, 
-						new UI.Web.Events.EventDelegate(OnCloseExceptionCode)  , 
+						new EventDelegate(OnCloseExceptionCode), 
 						userExceptionCode.UserExceptionCodeKey, userExceptionCode.ProcessType, userExceptionCode.TypeIndicator);
 				}
 				else

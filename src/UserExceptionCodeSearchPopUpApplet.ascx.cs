@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Welririx.Core;
-using Welririx.Core.BatchProcessing;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 
